@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MessageHandler : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject tooManySavedTopicsWindow;
+    public void TooManySavedItemsClick()
+	{
+        tooManySavedTopicsWindow.SetActive(false);
+	}
+}
