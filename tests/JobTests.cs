@@ -117,6 +117,7 @@ public class JobTests
         Assert.Equal(new[] { "Main Category", "Subcategory", "Topic 1" }, Slot(1));
         Assert.Equal(new[] { "Main Category", "Subcategory", "Topic 2" }, Slot(2));
         Assert.Equal(new[] { "Main Category", "Subcategory", "Topic 3" }, Slot(3));
+        Assert.Equal("", log.ToString());
 
         Click("Dice");
         string[] before = Slot(1);
