@@ -35,7 +35,7 @@ namespace UnityEngine
     public static class Random
     {
         private static readonly System.Random random = new System.Random();
-        public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : random.Next(minInclusive, maxExclusive);
+        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
     }
 
