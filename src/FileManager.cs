@@ -64,6 +64,8 @@ public class FileManager : MonoBehaviour
         // The tally needs one slot per category; numberOfCategories is only set after
         // PutTextFilesInArray has run.
         FillNumberOfCategories(numberOfCategories);
+        // Each call picks afresh; only the picks of this call are avoided.
+        categoriesChosen.Clear();
 
         for (int i = 0; i < numberOfCategoriesToChoose; i++)
         {

@@ -54,6 +54,11 @@ public class PullNewTopics : MonoBehaviour
     public async void StartMe()
 	{
         Dictionary<string, List<string>> categoryDict = FileManager.Instance.LoadCategoriesFromJson();
+        // Unlocked slots are drawn anew; a locked slot keeps its shown category, which the others avoid.
+        for (int i = 0; i < 3; i++)
+        {
+            categoriesChosen[i] = categoryButtonTextField[i].CompareTag("Unlocked") && subcategoryButtonTextField[i].CompareTag("Unlocked") ? null : categoryButtonTextField[i].text;
+        }
 
         // The slot lists must already hold three null entries from NullOutLists, because this loop
         // assigns by index.
@@ -273,21 +278,20 @@ public class PullNewTopics : MonoBehaviour
         }
     }
     /// <summary>
-    /// Uses the older text-file route; categoriesChosen is replaced by the list that FileManager
-    /// owns and keeps growing.
+    /// Uses the older text-file route; FileManager's pick goes into that topic's category slot.
     /// </summary>
     public void TopicTwoCategoryRandomize()
     {
         listOfTextFileNames.Clear();
         listOfTextFileNames = FileManager.Instance.PutTextFilesInArray();
-        categoriesChosen = FileManager.Instance.FindCategories(1);
+        categoriesChosen[1] = FileManager.Instance.FindCategories(1)[0];
         PrintToFields();
     }
     public void TopicThreeCategoryRandomize()
     {
         listOfTextFileNames.Clear();
         listOfTextFileNames = FileManager.Instance.PutTextFilesInArray();
-        categoriesChosen = FileManager.Instance.FindCategories(1);
+        categoriesChosen[2] = FileManager.Instance.FindCategories(1)[0];
         PrintToFields();
     }
     private void PrintToFields()

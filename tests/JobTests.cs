@@ -81,6 +81,27 @@ public class JobTests
         Click("MainButton", "Dice");
         for (int n = 1; n <= 3; n++) AssertValidSlot(n);
         Assert.Equal(3, Enumerable.Range(1, 3).Select(n => Text("CategoryText" + n)).Distinct().Count());
+
+        // A repeat roll draws every unlocked slot anew: a category shown before can come again in slot 1.
+        bool repeated = false;
+        for (int i = 0; i < 20 && !repeated; i++)
+        {
+            var shown = Enumerable.Range(1, 3).Select(n => Text("CategoryText" + n)).ToList();
+            Click("Dice");
+            Assert.Equal(3, Enumerable.Range(1, 3).Select(n => Text("CategoryText" + n)).Distinct().Count());
+            repeated = shown.Contains(Text("CategoryText1"));
+        }
+        Assert.True(repeated);
+
+        // The older per-topic route puts a text file's name in topic two's and topic three's category.
+        string[] first = Slot(1);
+        var dice = GameObject.Find("Dice").GetComponent<PullNewTopics>();
+        dice.TopicTwoCategoryRandomize();
+        dice.TopicThreeCategoryRandomize();
+        var fileNames = Directory.GetFiles(Path.Combine(resources, "TextFiles")).Select(f => System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(Path.GetFileNameWithoutExtension(f)));
+        Assert.Contains(Text("CategoryText2"), fileNames);
+        Assert.Contains(Text("CategoryText3"), fileNames);
+        Assert.Equal(first, Slot(1));
     }
 
     [Fact]
@@ -209,6 +230,8 @@ public class JobTests
         List<string> chosen = files.FindCategories(2);
         Assert.Equal(2, chosen.Distinct().Count());
         Assert.All(chosen, c => Assert.Contains(c, names));
+        // Repeated calls each pick afresh, however many names have been chosen before.
+        Assert.True(System.Threading.Tasks.Task.Run(() => { for (int i = 0; i < names.Count; i++) files.FindCategories(1); }).Wait(10000));
         files.ShowCatNames();
         Assert.All(names, n => Assert.Contains(n, log.ToString()));
     }
