@@ -114,12 +114,13 @@ public class SavedTopics : MonoBehaviour
 	{
         //grab the word column that helps identify the topic chosen
         string doomedWord = TopicDataManager.Instance.savedTopics[elementInSavedList][2];
-        // Matches by word, so every viewed entry with the same word goes.
+        // Matches by word; only one entry goes, as another selected topic may share the word.
         for (int i = 0; i < TopicDataManager.Instance.viewTopics.Count; i++)
         {
             if (TopicDataManager.Instance.viewTopics[i][2] == doomedWord)
             {
                 TopicDataManager.Instance.viewTopics.RemoveAt(i);
+                break;
             }
         }
     }
