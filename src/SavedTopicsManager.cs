@@ -62,7 +62,7 @@ public class SavedTopicsManager : MonoBehaviour
             
             // The sound starts after 0.3 seconds, partway through the animation; the random pitch
             // varies each save.
-            SpruceUtils.SleepSupportGroup(0.3f, () => { 
+            SpruceUtils.RunAfterSeconds(0.3f, () => { 
             audio.pitch = Random.Range(0.1f, 0.9f);
             audio.PlayOneShot(diceThrowClip); 
             });

@@ -22,7 +22,7 @@ public class SpruceCoroutineHost : MonoBehaviour
         }
     }
 
-    public void SleepSupportGroup(float seconds, System.Action callback)
+    public void RunAfterSeconds(float seconds, System.Action callback)
     {
         StartCoroutine(SleepRoutine(seconds, callback));
     }

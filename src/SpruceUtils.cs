@@ -41,8 +41,8 @@ public static class SpruceUtils
         }
     }
 
-    public static void SleepSupportGroup(float seconds, Action callback)
+    public static void RunAfterSeconds(float seconds, Action callback)
     {
-        SpruceCoroutineHost.Instance.SleepSupportGroup(seconds, callback);
+        SpruceCoroutineHost.Instance.RunAfterSeconds(seconds, callback);
     }
 }
