@@ -137,8 +137,7 @@ public class PullNewTopics : MonoBehaviour
             SpruceUtils.Shuffle(words);
             // The word is taken from the middle of the shuffled list; a file with no non-empty
             // lines would fail here.
-            string word = words[Mathf.RoundToInt(words.Count / 2)];
-            return word;
+            return words[Mathf.RoundToInt(words.Count / 2)];
         });
 
         wordsChosen[iterator] = result;

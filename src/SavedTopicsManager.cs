@@ -38,8 +38,7 @@ public class SavedTopicsManager : MonoBehaviour
     }
     public void SaveTheTopic()
     {
-        string number = gameObject.name[gameObject.name.Length - 1].ToString();
-        int buttonClicked = int.Parse(number);
+        int buttonClicked = int.Parse(gameObject.name[gameObject.name.Length - 1].ToString());
 		Debug.Log(anim);
 		
         // OkayToAdd enforces the saved-topic limit, and the "Topic 1" check blocks saving before
